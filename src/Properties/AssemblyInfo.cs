@@ -1,0 +1,5 @@
+using System.Reflection;
+using Agilent.SYVOTOR.NPR;
+
+[assembly: AssemblyVersion(AppVersionInfo.Version)]
+[assembly: AssemblyFileVersion(AppVersionInfo.Version)]
